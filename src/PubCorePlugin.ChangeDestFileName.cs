@@ -67,10 +67,9 @@ namespace pellenix.publisher.plugins
         /// </summary>
         bool IPublishingAction.ExecutePrePublishing(PublishingJob job)
         {
-            // GetFullPath resolves against the process's current directory when this runs, so the
-            // destination depends on the working folder at pre-publishing time, not on the job's
-            // source location.
-            job.Destination = System.IO.Path.GetFullPath("abc.3D");
+            // Only the file name changes: abc.3D stays in the folder of the job's destination, and a
+            // destination without a folder resolves against the process's current directory.
+            job.Destination = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(job.Destination) ?? String.Empty, "abc.3D"));
 
             return true;
         }

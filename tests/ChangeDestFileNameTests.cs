@@ -11,27 +11,18 @@ namespace pellenix.publisher.plugins.tests
     public class ChangeDestFileNameTests
     {
         [Fact]
-        public void PrePublishingPointsDestinationAtAbc3DInCurrentFolder()
+        public void PrePublishingChangesOnlyTheDestinationFileNameToAbc3D()
         {
             IPublishingAction action = new ChangeDestFileName();
-            string before = Directory.GetCurrentDirectory();
-            string other = Directory.CreateTempSubdirectory().FullName;
-            try
-            {
-                var job = new PublishingJob { Destination = "model1.stp" };
-                Assert.True(action.ExecutePrePublishing(job));
-                Assert.Equal(Path.Combine(before, "abc.3D"), job.Destination);
+            string folder = Path.Combine(Path.GetTempPath(), "out");
 
-                Directory.SetCurrentDirectory(other);
-                var next = new PublishingJob { Destination = "parts/model2.stp" };
-                Assert.True(action.ExecutePrePublishing(next));
-                Assert.Equal(Path.Combine(Directory.GetCurrentDirectory(), "abc.3D"), next.Destination);
-            }
-            finally
-            {
-                Directory.SetCurrentDirectory(before);
-                Directory.Delete(other);
-            }
+            var job = new PublishingJob { Destination = Path.Combine(folder, "model1.stp") };
+            Assert.True(action.ExecutePrePublishing(job));
+            Assert.Equal(Path.Combine(folder, "abc.3D"), job.Destination);
+
+            var relative = new PublishingJob { Destination = "model2.stp" };
+            Assert.True(action.ExecutePrePublishing(relative));
+            Assert.Equal(Path.Combine(Directory.GetCurrentDirectory(), "abc.3D"), relative.Destination);
         }
 
         [Fact]
