@@ -100,7 +100,7 @@ namespace pellenix.publisher.plugins
         XElement IActionOptions.OptionsXML
         {
             // Returns null until options were added or parsed.
-            get { XElement options = m_options; return options; }
+            get { return m_options; }
         }
 
         #endregion
