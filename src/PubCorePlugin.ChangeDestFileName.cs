@@ -173,7 +173,7 @@ namespace pellenix.publisher.plugins
                 var classAttribute = xelAssembly.Safe(x => x.Attribute("class"));
                 // Only the extern whose assembly class names this plugin supplies options; the
                 // first match wins and later ones are ignored.
-                if (classAttribute != null && classAttribute.Value.ToString().Equals("pellenix.publisher.plugins.ChangeDestFileName"))
+                if (classAttribute != null && classAttribute.Value.Equals("pellenix.publisher.plugins.ChangeDestFileName"))
                 {
                     optionsNode = extern_.Safe(x => x.Element(m_pc + "options"));
                     break;
